@@ -15,7 +15,7 @@ namespace UnityEngine
         public string name;
 
         public static Object FindObjectOfType(Type type) =>
-            Host.Objects.Where(o => o.activeSelf).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+            Host.LiveComponents.FirstOrDefault(type.IsInstanceOfType);
     }
 
     public class GameObject : Object
@@ -169,6 +169,9 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         static int frame;
 
+        // The components on active GameObjects, in the scene's order.
+        internal static IEnumerable<Component> LiveComponents => Objects.Where(o => o.activeSelf).SelectMany(o => o.components);
+
         public static void Effect(string line)
         {
             Effects.Add(line);
@@ -181,7 +184,7 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = deltaTime;
-            var live = Objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var live = LiveComponents.OfType<MonoBehaviour>().ToList();
             foreach (var behaviour in live.Where(b => !b.started))
             {
                 behaviour.started = true;
