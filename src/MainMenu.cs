@@ -14,7 +14,9 @@ public class MainMenu : MonoBehaviour
 	{	
 	    HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
 		
-		// Sound always starts on at launch; stored values are overwritten, not read.
+		// Sound always starts on at launch, even when audio was paused before a reload; stored values
+		// are overwritten, not read.
+		AudioListener.pause = false;
 		PlayerPrefs.SetInt("SoundOn", 1);
 		PlayerPrefs.SetInt("SoundOff", 0);
 		

@@ -86,13 +86,14 @@ public class JobTests
     [Fact]
     public void MenuStartsWithSoundOnAndSlidesTheButtonsIn()
     {
-        var menu = Load<MainMenu>("pref SoundOn 0", "pref SoundOff 1");
+        var menu = Load<MainMenu>("pref SoundOn 0", "pref SoundOff 1", "set AudioListener.pause true");
         menu.SoundOn.SetActive(false);
         Do("wait 1.5");
         Assert.Equal(new[] { "HeyzapAds.Start(\"YOUR_HEYZAP_PUBLISHER_ID\", 0)" }, Host.Effects);
         Assert.True(menu.sphere.GetComponent<Sphere>().pressiPhonePassButton);
         Assert.Equal((1, 0), (PlayerPrefs.GetInt("SoundOn"), PlayerPrefs.GetInt("SoundOff")));
         Assert.Equal((true, false), (menu.SoundOn.activeSelf, menu.SoundOff.activeSelf));
+        Assert.False(AudioListener.pause);
         Assert.Equal((850, 0, 0), (X("BtnPlay"), X("BtnShare"), X("BtnQuit")));
         Do("wait 3");
         Assert.Equal(new float[] { 850, 850, 850, 200, 200, 200, 200 },
