@@ -116,8 +116,8 @@ public class ScorerTimeHUD : MonoBehaviour {
          int f_val_a = PlayerPrefs.GetInt("f_value_a");
          int f_val_b = PlayerPrefs.GetInt("f_value_b");
         // Flag fetch ===========
-        TeamA_ff.GetComponent<Button>().image.sprite = FlagsArcade[f_val_a];
-        TeamB_ff.GetComponent<Button>().image.sprite = FlagsArcade[f_val_b];
+        TeamA_ff.image.sprite = FlagsArcade[f_val_a];
+        TeamB_ff.image.sprite = FlagsArcade[f_val_b];
       
         hlf_counter = 0;
         full_counter = 0;      
@@ -179,7 +179,7 @@ public class ScorerTimeHUD : MonoBehaviour {
             seconds = (totalSeconds % 6000) / 100;
             time = string.Format("{0:00}:{1:00}", minutes, seconds);
             GetComponentInChildren<GUIText>().text = time;
-            TimeMacth.text = time.ToString();
+            TimeMacth.text = time;
             {
                 // Fires on the first frame at 45:00 or later. hlf_counter keeps it to once per
                 // scene load, and setting Game_half also stops the clock, because this whole block
@@ -195,8 +195,8 @@ public class ScorerTimeHUD : MonoBehaviour {
 
                     int flaga = PlayerPrefs.GetInt("f_value_a");
                     int flagb = PlayerPrefs.GetInt("f_value_b");
-                    TeamAFlag_hlf.GetComponent<Button>().image.sprite = FlagsArcade[flaga];
-                    TeamBFlag_hlf.GetComponent<Button>().image.sprite = FlagsArcade[flagb];
+                    TeamAFlag_hlf.image.sprite = FlagsArcade[flaga];
+                    TeamBFlag_hlf.image.sprite = FlagsArcade[flagb];
                     Txt_teamAgoal_hlf.text = inGame.score_local.ToString();
                     Txt_teamBgoal_hlf.text = inGame.score_visiting.ToString();
                     Game_half = true;
@@ -277,8 +277,8 @@ public class ScorerTimeHUD : MonoBehaviour {
                 }
                 int f_valA = PlayerPrefs.GetInt("f_value_a");
                 int f_valB = PlayerPrefs.GetInt("f_value_b");
-                TeamAFlag_End.GetComponent<Button>().image.sprite = FlagsArcade[f_valA];
-                TeamBFlag_End.GetComponent<Button>().image.sprite = FlagsArcade[f_valB];
+                TeamAFlag_End.image.sprite = FlagsArcade[f_valA];
+                TeamBFlag_End.image.sprite = FlagsArcade[f_valB];
                 StartCoroutine(TweenCall("YAxis", game_endPannel, -600, 0, 0));
                 Txt_teamBgoal_End.text = inGame.score_visiting.ToString();
                 Txt_teamAgoal_End.text = inGame.score_local.ToString();
@@ -286,14 +286,14 @@ public class ScorerTimeHUD : MonoBehaviour {
                 Txt_teamBName_End.text = PlayerPrefs.GetString("country_b_name");
                 if (inGame.score_visiting > inGame.score_local)
                 {
-                    b1.GetComponent<Button>().image.sprite = sprites_Images[0];
-                    b2.GetComponent<Button>().image.sprite = sprites_Images[1];
+                    b1.image.sprite = sprites_Images[0];
+                    b2.image.sprite = sprites_Images[1];
                    
                 }
                 else if (inGame.score_visiting < inGame.score_local)
                 {
-                    b1.GetComponent<Button>().image.sprite = sprites_Images[1];
-                    b2.GetComponent<Button>().image.sprite = sprites_Images[0];
+                    b1.image.sprite = sprites_Images[1];
+                    b2.image.sprite = sprites_Images[0];
                     
                 }
 
@@ -305,12 +305,12 @@ public class ScorerTimeHUD : MonoBehaviour {
             {
                 int f_valA = PlayerPrefs.GetInt("f_value_a");
                 int f_valB = PlayerPrefs.GetInt("f_value_b");
-                TeamAFlag_Draw.GetComponent<Button>().image.sprite = FlagsArcade[f_valA];
-                TeamBFlag_Draw.GetComponent<Button>().image.sprite = FlagsArcade[f_valB];
+                TeamAFlag_Draw.image.sprite = FlagsArcade[f_valA];
+                TeamBFlag_Draw.image.sprite = FlagsArcade[f_valB];
                 Txt_teamBgoal_draw.text = inGame.score_visiting.ToString();
                 Txt_teamAgoal_draw.text = inGame.score_local.ToString();
-                Txt_teamAName_draw.text = PlayerPrefs.GetString("country_a_name").ToString();
-                Txt_teamBName_draw.text = PlayerPrefs.GetString("country_b_name").ToString();
+                Txt_teamAName_draw.text = PlayerPrefs.GetString("country_a_name");
+                Txt_teamBName_draw.text = PlayerPrefs.GetString("country_b_name");
                 StartCoroutine(TweenCall("YAxis", game_drawPannel, -600, 0, 0));
 
                 matchDraw++;
@@ -358,8 +358,8 @@ public class ScorerTimeHUD : MonoBehaviour {
         // Flag Load
         int flag_val_a = PlayerPrefs.GetInt("f_value_a");
         int flag_val_b = PlayerPrefs.GetInt("f_value_b");
-        flag_a.GetComponent<Button>().image.sprite = FlagsArcade[flag_val_a];
-        flag_b.GetComponent<Button>().image.sprite = FlagsArcade[flag_val_b];
+        flag_a.image.sprite = FlagsArcade[flag_val_a];
+        flag_b.image.sprite = FlagsArcade[flag_val_b];
     }
 
     public void Home()
