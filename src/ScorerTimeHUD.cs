@@ -113,11 +113,9 @@ public class ScorerTimeHUD : MonoBehaviour {
 
          // GetInt returns 0 for a missing key. Each stored flag value must be a valid index into
          // FlagsArcade.
-         int f_val_a = PlayerPrefs.GetInt("f_value_a");
-         int f_val_b = PlayerPrefs.GetInt("f_value_b");
         // Flag fetch ===========
-        TeamA_ff.image.sprite = FlagsArcade[f_val_a];
-        TeamB_ff.image.sprite = FlagsArcade[f_val_b];
+        TeamA_ff.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_a")];
+        TeamB_ff.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_b")];
       
         hlf_counter = 0;
         full_counter = 0;      
@@ -193,10 +191,8 @@ public class ScorerTimeHUD : MonoBehaviour {
 
                     }
 
-                    int flaga = PlayerPrefs.GetInt("f_value_a");
-                    int flagb = PlayerPrefs.GetInt("f_value_b");
-                    TeamAFlag_hlf.image.sprite = FlagsArcade[flaga];
-                    TeamBFlag_hlf.image.sprite = FlagsArcade[flagb];
+                    TeamAFlag_hlf.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_a")];
+                    TeamBFlag_hlf.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_b")];
                     Txt_teamAgoal_hlf.text = inGame.score_local.ToString();
                     Txt_teamBgoal_hlf.text = inGame.score_visiting.ToString();
                     Game_half = true;
@@ -275,10 +271,8 @@ public class ScorerTimeHUD : MonoBehaviour {
                     gamesound++;
 
                 }
-                int f_valA = PlayerPrefs.GetInt("f_value_a");
-                int f_valB = PlayerPrefs.GetInt("f_value_b");
-                TeamAFlag_End.image.sprite = FlagsArcade[f_valA];
-                TeamBFlag_End.image.sprite = FlagsArcade[f_valB];
+                TeamAFlag_End.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_a")];
+                TeamBFlag_End.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_b")];
                 StartCoroutine(TweenCall("YAxis", game_endPannel, -600, 0, 0));
                 Txt_teamBgoal_End.text = inGame.score_visiting.ToString();
                 Txt_teamAgoal_End.text = inGame.score_local.ToString();
@@ -303,10 +297,8 @@ public class ScorerTimeHUD : MonoBehaviour {
             // left as they were on a draw.
             if (inGame.score_local == inGame.score_visiting && matchDraw < 1)
             {
-                int f_valA = PlayerPrefs.GetInt("f_value_a");
-                int f_valB = PlayerPrefs.GetInt("f_value_b");
-                TeamAFlag_Draw.image.sprite = FlagsArcade[f_valA];
-                TeamBFlag_Draw.image.sprite = FlagsArcade[f_valB];
+                TeamAFlag_Draw.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_a")];
+                TeamBFlag_Draw.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_b")];
                 Txt_teamBgoal_draw.text = inGame.score_visiting.ToString();
                 Txt_teamAgoal_draw.text = inGame.score_local.ToString();
                 Txt_teamAName_draw.text = PlayerPrefs.GetString("country_a_name");
@@ -356,10 +348,8 @@ public class ScorerTimeHUD : MonoBehaviour {
         Txt_teamAName.text = PlayerPrefs.GetString("country_a_name");
         Txt_teamBName.text = PlayerPrefs.GetString("country_b_name");
         // Flag Load
-        int flag_val_a = PlayerPrefs.GetInt("f_value_a");
-        int flag_val_b = PlayerPrefs.GetInt("f_value_b");
-        flag_a.image.sprite = FlagsArcade[flag_val_a];
-        flag_b.image.sprite = FlagsArcade[flag_val_b];
+        flag_a.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_a")];
+        flag_b.image.sprite = FlagsArcade[PlayerPrefs.GetInt("f_value_b")];
     }
 
     public void Home()
