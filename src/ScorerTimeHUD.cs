@@ -75,7 +75,7 @@ public class ScorerTimeHUD : MonoBehaviour {
     public Sprite[] FlagsArcade;
     public Button flag_b;
     public Button flag_a;
-    Text TimeMacth;
+    Text Txt_timer;
     string time;
     int hlf_counter;
     int full_counter;
@@ -121,7 +121,7 @@ public class ScorerTimeHUD : MonoBehaviour {
         full_counter = 0;      
         score_teamA = TeamAScoreObj.GetComponent<Text>();
         score_teamB = TeamBScoreObj.GetComponent<Text>();
-        TimeMacth = TimerObj.GetComponent<Text>();
+        Txt_timer = TimerObj.GetComponent<Text>();
         Txt_teamAName_draw = TeamAName_draw.GetComponent<Text>();
         Txt_teamBName_draw = TeamBName_draw.GetComponent<Text>();
         Txt_teamAgoal_draw = TeamAgoal_draw.GetComponent<Text>();
@@ -177,7 +177,7 @@ public class ScorerTimeHUD : MonoBehaviour {
             seconds = (totalSeconds % 6000) / 100;
             time = string.Format("{0:00}:{1:00}", minutes, seconds);
             GetComponentInChildren<GUIText>().text = time;
-            TimeMacth.text = time;
+            Txt_timer.text = time;
             {
                 // Fires on the first frame at 45:00 or later. hlf_counter keeps it to once per
                 // scene load, and setting Game_half also stops the clock, because this whole block
