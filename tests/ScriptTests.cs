@@ -1,5 +1,5 @@
-// One test for each job of the scripts, run through the example's scene and commands, then the rules
-// the jobs rest on. The scripts keep static state, so the tests run one at a time from a clean scene.
+// What each script does, run through the example's scene and commands, then the rules it rests on.
+// The scripts keep static state, so the tests run one at a time from a clean scene.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class ScriptTests
 {
     MonoBehaviour script;
 
