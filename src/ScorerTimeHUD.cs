@@ -169,12 +169,12 @@ public class ScorerTimeHUD : MonoBehaviour {
                 timeMatch += Time.deltaTime * TRANSFORM_TIME;
             }
 
-            // timeMatch is counted in hundredths, so minutes and seconds are taken from the same
-            // integer. Example: 2723.45 gives 272345, minutes 272345 / 6000 = 45, seconds (272345
+            // timeMatch, in seconds, is taken as whole hundredths, so minutes and seconds come from the
+            // same integer. Example: 2723.45 gives 272345, minutes 272345 / 6000 = 45, seconds (272345
             // % 6000) / 100 = 23, shown as "45:23".
-            int totalSeconds = (int)(timeMatch * 100);
-            minutes = totalSeconds / 6000;
-            seconds = (totalSeconds % 6000) / 100;
+            int hundredths = (int)(timeMatch * 100);
+            minutes = hundredths / 6000;
+            seconds = (hundredths % 6000) / 100;
             time = string.Format("{0:00}:{1:00}", minutes, seconds);
             GetComponentInChildren<GUIText>().text = time;
             Txt_timer.text = time;
